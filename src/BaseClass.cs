@@ -1,4 +1,5 @@
 using OpenNETCF.Runtime.Serializable;
+using OpenNETCF.WindowsCE.Notification;
 using System.Windows.Forms;
 
 namespace TicTacToe
@@ -34,10 +35,17 @@ namespace TicTacToe
             xmlSerializer.Serialize(myconfig, Application.StartupPath + "/config.xml");
         }
 
+        /// <summary>
+        /// The vibration motor is notification LED 1: on for VibrateTime milliseconds, then off.
+        /// </summary>
         protected void vibrateMe()
         {
             if (MyConfig.Vibrate)
             {
+                Led led = new Led();
+                led.SetLedStatus(1, Led.LedState.On);
+                System.Threading.Thread.Sleep(MyConfig.VibrateTime);
+                led.SetLedStatus(1, Led.LedState.Off);
             }
         }
     }

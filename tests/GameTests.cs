@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -137,6 +138,31 @@ namespace TicTacToe.Tests
             Application.Run(form);
             Assert.True(shownAfterOneSecond);
             Assert.True(hiddenAfterFourSeconds);
+        }
+
+        [Theory]
+        [InlineData(true, "LED 1: On\nLED 1: Off\n")]
+        [InlineData(false, "")]
+        public void ATapRunsTheVibrationMotorForVibrateLengthOnlyWithVibrateYes(bool vibrate, string expected)
+        {
+            WriteConfig("Player", vibrate, 300);
+            form = Program.CreateMainForm();
+            TextWriter console = Console.Out;
+            StringWriter output = new StringWriter();
+            output.NewLine = "\n";
+            Console.SetOut(output);
+            Stopwatch watch = Stopwatch.StartNew();
+            try
+            {
+                Tap(Quadrant.A1);
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            Assert.Equal(expected, output.ToString());
+            Assert.True(!vibrate || watch.ElapsedMilliseconds >= 300);
+            Assert.Equal(Player.X, Mark(Quadrant.A1));
         }
     }
 }
