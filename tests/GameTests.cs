@@ -17,32 +17,14 @@ namespace TicTacToe.Tests
     {
         static readonly string ConfigPath = Application.StartupPath + "/config.xml";
         frmMain form;
-        string message;
-        Timer messageCloser = new Timer();
 
         public GameTests()
         {
             WriteConfig("Player", false, 100);
-            messageCloser.Interval = 100;
-            messageCloser.Tick += delegate
-            {
-                foreach (Form open in Application.OpenForms)
-                {
-                    FieldInfo text = open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                    if (text != null)
-                    {
-                        message = open.Text + ": " + text.GetValue(open);
-                        open.Close();
-                        return;
-                    }
-                }
-            };
-            messageCloser.Start();
         }
 
         public void Dispose()
         {
-            messageCloser.Dispose();
             for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
                 Application.OpenForms[i].Dispose();
             if (form != null)
@@ -55,15 +37,40 @@ namespace TicTacToe.Tests
                 + vibrateTime + "</VibrateTime><PlayerType>" + playerType + "</PlayerType></Configuration>");
         }
 
-        void Tap(params Quadrant[] squares)
+        /// <summary>
+        /// Taps each square (names such as "A1 B2") and returns the "caption: text" of the message
+        /// box that a tap showed, or null.
+        /// </summary>
+        string Tap(string squares)
         {
+            string message = null;
             MethodInfo onMouseDown = typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
-            foreach (Quadrant square in squares)
+            using (Timer closer = new Timer())
             {
-                int x = (2 * ((int)square % 3) + 1) * form.Width / 6;
-                int y = (2 * ((int)square / 3) + 1) * form.Height / 6;
-                onMouseDown.Invoke(form, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+                closer.Interval = 100;
+                closer.Tick += delegate
+                {
+                    foreach (Form open in Application.OpenForms)
+                    {
+                        FieldInfo text = open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                        if (text != null)
+                        {
+                            message = open.Text + ": " + text.GetValue(open);
+                            open.Close();
+                            return;
+                        }
+                    }
+                };
+                closer.Start();
+                foreach (string name in squares.Split(' '))
+                {
+                    int square = (int)Enum.Parse(typeof(Quadrant), name);
+                    int x = (2 * (square % 3) + 1) * form.Width / 6;
+                    int y = (2 * (square / 3) + 1) * form.Height / 6;
+                    onMouseDown.Invoke(form, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+                }
             }
+            return message;
         }
 
         static void Click(Menu menu, string text)
@@ -92,15 +99,15 @@ namespace TicTacToe.Tests
             return form.TheBoard[square].PlayerType;
         }
 
-        int FreeSquares()
+        int Count(Player mark)
         {
-            int free = 0;
+            int count = 0;
             foreach (Position square in form.TheBoard.Values)
             {
-                if (!square.Placed && square.PlayerType == Player.None)
-                    free++;
+                if (square.PlayerType == mark && square.Placed == (mark != Player.None))
+                    count++;
             }
-            return free;
+            return count;
         }
 
         [Fact]
@@ -114,7 +121,7 @@ namespace TicTacToe.Tests
             Assert.Contains("<VibrateTime>100</VibrateTime>", written);
             Assert.Contains("<PlayerType>Player</PlayerType>", written);
             Assert.Equal(PlayerTypes.Player, form.GameType);
-            Assert.Equal(9, FreeSquares());
+            Assert.Equal(9, Count(Player.None));
 
             Control splash = form.Controls[0];
             bool shownAfterOneSecond = false;
@@ -140,6 +147,110 @@ namespace TicTacToe.Tests
             Assert.True(hiddenAfterFourSeconds);
         }
 
+        [Fact]
+        public void TwoPlayersTakeTurnsAndATakenSquareIsIgnored()
+        {
+            form = Program.CreateMainForm();
+            Tap("A1");
+            Assert.Equal(Player.X, Mark(Quadrant.A1));
+            Assert.Equal("O's Turn", form.Text);
+            Tap("A1");
+            Assert.Equal(Player.X, Mark(Quadrant.A1));
+            Assert.Equal("O's Turn", form.Text);
+            Tap("B2");
+            Assert.Equal(Player.O, Mark(Quadrant.B2));
+            Assert.Equal("X's Turn", form.Text);
+        }
+
+        [Theory]
+        [InlineData("A1 A2 B1 B2 C1", "X")]
+        [InlineData("A1 B1 A2 B2 C3 B3", "O")]
+        [InlineData("A3 A1 B2 A2 C1", "X")]
+        public void ALineOfThreeWinsAndLaterTapsAreIgnored(string moves, string winner)
+        {
+            form = Program.CreateMainForm();
+            Assert.Equal("Game Over: " + winner + " WON!!!!", Tap(moves));
+            Assert.Equal("Game Over", form.Text);
+            Tap("C2");
+            Assert.Equal(Player.None, Mark(Quadrant.C2));
+        }
+
+        [Fact]
+        public void NineMarksWithNoLineAreADraw()
+        {
+            form = Program.CreateMainForm();
+            Assert.Equal(": Cat Tails - No Winner", Tap("A1 A2 A3 B2 B1 B3 C2 C1 C3"));
+            Assert.Equal("Game Over", form.Text);
+        }
+
+        [Fact]
+        public void TheComputerAnswersEachTapOnAFreeSquareAndItsWinEndsTheGame()
+        {
+            WriteConfig("Computer", false, 100);
+            form = Program.CreateMainForm();
+            Tap("A1");
+            Assert.Equal(Player.X, Mark(Quadrant.A1));
+            Assert.Equal(1, Count(Player.O));
+            Assert.Equal(7, Count(Player.None));
+            Assert.Equal("X's Turn", form.Text);
+            Assert.Equal("Game Over: O WON!!!!", Tap("B1 A2 B3"));
+            Assert.Equal("Game Over", form.Text);
+        }
+
+        [Fact]
+        public void NewGameClearsTheBoardAndReadsTheConfigurationAgain()
+        {
+            form = Program.CreateMainForm();
+            Tap("A1 B2");
+            WriteConfig("Player", true, 200);
+            Click(form.Menu, "New Game");
+            Assert.Equal(9, Count(Player.None));
+            Assert.True(form.MyConfig.Vibrate);
+            Assert.Equal(200, form.MyConfig.VibrateTime);
+        }
+
+        [Theory]
+        [InlineData("rbComputer", PlayerTypes.Computer)]
+        [InlineData("", PlayerTypes.Network)]
+        public void ConfigureShowsTheFileAndItsCloseWritesItAndSwitchesTheGame(string check, PlayerTypes stored)
+        {
+            WriteConfig("Player", true, 300);
+            form = Program.CreateMainForm();
+            Tap("A1");
+            Click(form.Menu, "Configure Game");
+            frmConfigure settings = OpenForm<frmConfigure>();
+            RadioButton twoPlayer = (RadioButton)settings.Controls.Find("rbTwoPlayer", true)[0];
+            Assert.True(twoPlayer.Checked);
+            Assert.Equal("Yes", settings.Controls.Find("cboVibrate", true)[0].Text);
+            Assert.Equal(300, ((TrackBar)settings.Controls.Find("trackBar1", true)[0]).Value);
+
+            twoPlayer.Checked = false;
+            ((RadioButton)settings.Controls.Find("rbComputer", true)[0]).Checked = false;
+            if (check != "")
+                ((RadioButton)settings.Controls.Find(check, true)[0]).Checked = true;
+            Click(settings.Menu, "Close");
+            Assert.True(settings.IsDisposed);
+            Assert.Contains("<PlayerType>" + stored + "</PlayerType>", File.ReadAllText(ConfigPath));
+            Assert.Equal(stored, form.GameType);
+            Assert.Equal(9, Count(Player.None));
+        }
+
+        [Fact]
+        public void AboutOpensTheAboutForm()
+        {
+            form = Program.CreateMainForm();
+            Click(form.Menu, "About");
+            Assert.True(OpenForm<frmAbout>().Visible);
+        }
+
+        [Fact]
+        public void ExitClosesTheProgram()
+        {
+            form = Program.CreateMainForm();
+            Click(form.Menu, "Exit");
+            Assert.True(form.IsDisposed);
+        }
+
         [Theory]
         [InlineData(true, "LED 1: On\nLED 1: Off\n")]
         [InlineData(false, "")]
@@ -154,7 +265,7 @@ namespace TicTacToe.Tests
             Stopwatch watch = Stopwatch.StartNew();
             try
             {
-                Tap(Quadrant.A1);
+                Tap("A1");
             }
             finally
             {
