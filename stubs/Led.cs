@@ -10,8 +10,7 @@ namespace OpenNETCF.WindowsCE.Notification
         public enum LedState
         {
             Off,
-            On,
-            Blink
+            On
         }
 
         public void SetLedStatus(int led, LedState state)
