@@ -329,8 +329,8 @@ namespace TicTacToe
         }
 
         /// <summary>
-        /// Places a mark for the side given by XTurn on a free square. Returns without a move when
-        /// none is free.
+        /// Places a mark for the side given by XTurn on a free square picked at random; the free
+        /// squares are numbered from 0. Returns without a move when none is free.
         /// </summary>
         private void PlayComputer()
         {
@@ -338,10 +338,10 @@ namespace TicTacToe
             if (XTurn) { oplayer = Player.X; }
             else { oplayer = Player.O; }
 
-            int i = 0;
+            int i = -1;
             Dictionary<int, Quadrant> dict = new Dictionary<int, Quadrant>();
             if (!TheBoard[Quadrant.A1].Placed)
-                dict.Add(i, Quadrant.A1);
+                dict.Add(++i, Quadrant.A1);
             if (!TheBoard[Quadrant.B1].Placed)
                 dict.Add(++i, Quadrant.B1);
             if (!TheBoard[Quadrant.C1].Placed)
@@ -360,8 +360,8 @@ namespace TicTacToe
                 dict.Add(++i, Quadrant.C3);
             if (dict.Count == 0) return;
 
-            System.Random r = new Random(1);
-            Quadrant move = dict[r.Next(1, dict.Count)];
+            System.Random r = new Random();
+            Quadrant move = dict[r.Next(0, dict.Count)];
             TheBoard[move] = new Position(true, oplayer);
             this.Refresh();
         }

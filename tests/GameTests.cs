@@ -193,8 +193,25 @@ namespace TicTacToe.Tests
             Assert.Equal(1, Count(Player.O));
             Assert.Equal(7, Count(Player.None));
             Assert.Equal("X's Turn", form.Text);
-            Assert.Equal("Game Over: O WON!!!!", Tap("B1 A2 B3"));
-            Assert.Equal("Game Over", form.Text);
+
+            // The computer picks at random: over new games its answer to A1 is sometimes C3, the
+            // last free square, and some game ends in its win. New Game keeps whose turn it is.
+            bool lastSquareTaken = false;
+            bool computerWon = false;
+            for (int game = 0; game < 200 && !(lastSquareTaken && computerWon); game++)
+            {
+                Click(form.Menu, "New Game");
+                Tap("A1");
+                lastSquareTaken |= Mark(Quadrant.C3) != Player.None;
+                string computer = Mark(Quadrant.A1) == Player.X ? "O" : "X";
+                if (Tap("A2 A3 B1 B2 B3 C1 C2 C3") == "Game Over: " + computer + " WON!!!!")
+                {
+                    computerWon = true;
+                    Assert.Equal("Game Over", form.Text);
+                }
+            }
+            Assert.True(lastSquareTaken);
+            Assert.True(computerWon);
         }
 
         [Fact]
