@@ -100,7 +100,8 @@ namespace TicTacToe
         /// <summary>
         /// Runs on the worker thread started in frmMain_Load. The panel is shown and hidden through
         /// Invoke so controls are touched only on the UI thread. The 2.5 s Sleep blocks the worker,
-        /// not the UI. Called on the UI thread, it does nothing.
+        /// not the UI. Called on the UI thread, it does nothing. A form closed before the splash
+        /// hides makes Invoke throw, and the thread then ends quietly.
         /// </summary>
         private void ShowWhosBoss()
         {
@@ -112,9 +113,15 @@ namespace TicTacToe
                 one = d1;
                 ShowMyData d = new ShowMyData(() => { ShowSplash(false); });
                 two = d;
-                this.Invoke(one);
-                System.Threading.Thread.Sleep(2500);
-                this.Invoke(two);
+                try
+                {
+                    this.Invoke(one);
+                    System.Threading.Thread.Sleep(2500);
+                    this.Invoke(two);
+                }
+                catch (InvalidOperationException)
+                {
+                }
             }
         }
 
