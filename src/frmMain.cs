@@ -109,10 +109,8 @@ namespace TicTacToe
             ShowMyData two;
             if (this.InvokeRequired)
             {
-                ShowMyData d1 = new ShowMyData(() => { ShowSplash(true); });
-                one = d1;
-                ShowMyData d = new ShowMyData(() => { ShowSplash(false); });
-                two = d;
+                one = new ShowMyData(() => { ShowSplash(true); });
+                two = new ShowMyData(() => { ShowSplash(false); });
                 try
                 {
                     this.Invoke(one);
