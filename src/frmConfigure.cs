@@ -18,14 +18,14 @@ namespace TicTacToe
         public event CallBack Changed
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-            add { d += value; }
+            add { _changed += value; }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-            remove { d -= value; }
+            remove { _changed -= value; }
         }
 
         public delegate void CallBack(Configuration myConfig);
 
-        private CallBack d;
+        private CallBack _changed;
         #endregion
         #region Variables
         private MainMenu mainMenu1;
@@ -87,9 +87,9 @@ namespace TicTacToe
             // The file is written before handlers run, so a handler that reloads the configuration
             // sees the new values.
             WriteConfiguration(MyConfig);
-            // d is null until a handler is added through Changed; frmMain adds one before showing
-            // this form.
-            d(MyConfig);
+            // _changed is null until a handler is added through Changed; frmMain adds one before
+            // showing this form.
+            _changed(MyConfig);
         }
 
         private void frmConfigure_Load(object sender, EventArgs e)
