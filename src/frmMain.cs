@@ -172,9 +172,9 @@ namespace TicTacToe
         /// </summary>
         private void GetQuadrant(int x, int y)
         {
-            Player oplayer = Player.X;
-            if (XTurn){oplayer = Player.X;}
-            else{oplayer = Player.O;}
+            Player player = Player.X;
+            if (XTurn){player = Player.X;}
+            else{player = Player.O;}
 
             if (x <= X1 && y < Y1)
             {
@@ -182,63 +182,63 @@ namespace TicTacToe
                 // game ends every square reads as taken, so taps are ignored until New Game.
                 if (TheBoard[Quadrant.A1].Placed)
                     return;
-                TheBoard[Quadrant.A1] = new Position(true, oplayer);
+                TheBoard[Quadrant.A1] = new Position(true, player);
             }
             else
             if (x > X1 && x <= X2 && y < Y1)
             {
                 if (TheBoard[Quadrant.A2].Placed)
                     return;
-                TheBoard[Quadrant.A2] = new Position(true, oplayer);
+                TheBoard[Quadrant.A2] = new Position(true, player);
             }
             else
             if (x > X2 && y < Y1)
             {
                 if (TheBoard[Quadrant.A3].Placed)
                     return;
-                TheBoard[Quadrant.A3] = new Position(true, oplayer);
+                TheBoard[Quadrant.A3] = new Position(true, player);
             }
             else
             if (x <= X1 && y >= Y1 && y < Y2)
             {
                 if (TheBoard[Quadrant.B1].Placed)
                     return;
-                TheBoard[Quadrant.B1] = new Position(true, oplayer);
+                TheBoard[Quadrant.B1] = new Position(true, player);
             }
             else
             if (x > X1 && x <= X2 && y >= Y1 && y < Y2)
             {
                 if (TheBoard[Quadrant.B2].Placed)
                     return;
-                TheBoard[Quadrant.B2] = new Position(true, oplayer);
+                TheBoard[Quadrant.B2] = new Position(true, player);
             }
             else
             if (x > X2 && y >= Y1 && y < Y2)
             {
                 if (TheBoard[Quadrant.B3].Placed)
                     return;
-                TheBoard[Quadrant.B3] = new Position(true, oplayer);
+                TheBoard[Quadrant.B3] = new Position(true, player);
             }
             else
             if (x <= X1 && (y >= Y2))
             {
                 if (TheBoard[Quadrant.C1].Placed)
                     return;
-                TheBoard[Quadrant.C1] = new Position(true, oplayer);
+                TheBoard[Quadrant.C1] = new Position(true, player);
             }
             else
             if (x > X1 && x <= X2 && (y >= Y2))
             {
                 if (TheBoard[Quadrant.C2].Placed)
                     return;
-                TheBoard[Quadrant.C2] = new Position(true, oplayer);
+                TheBoard[Quadrant.C2] = new Position(true, player);
             }
             else
             if (x > X2 && (y >= Y2))
             {
                 if (TheBoard[Quadrant.C3].Placed)
                     return;
-                TheBoard[Quadrant.C3] = new Position(true, oplayer);
+                TheBoard[Quadrant.C3] = new Position(true, player);
             }
             // The turn flips before the checks, so AreWeDone reports the player opposite XTurn as
             // the winner.
@@ -287,8 +287,8 @@ namespace TicTacToe
                 SetAllToNoPlay();
                 // XTurn has already passed to the other side, so its opposite is the player who
                 // just moved.
-                string whops = !XTurn ? "X" : "O";
-                MessageBox.Show(whops + " WON!!!!", "Game Over");
+                string winner = !XTurn ? "X" : "O";
+                MessageBox.Show(winner + " WON!!!!", "Game Over");
                 this.Text = "Game Over";
                 return true;
             }
@@ -339,9 +339,9 @@ namespace TicTacToe
         /// </summary>
         private void PlayComputer()
         {
-            Player oplayer = Player.X;
-            if (XTurn) { oplayer = Player.X; }
-            else { oplayer = Player.O; }
+            Player player = Player.X;
+            if (XTurn) { player = Player.X; }
+            else { player = Player.O; }
 
             int i = -1;
             Dictionary<int, Quadrant> dict = new Dictionary<int, Quadrant>();
@@ -367,7 +367,7 @@ namespace TicTacToe
 
             System.Random r = new Random();
             Quadrant move = dict[r.Next(0, dict.Count)];
-            TheBoard[move] = new Position(true, oplayer);
+            TheBoard[move] = new Position(true, player);
             this.Refresh();
         }
 
